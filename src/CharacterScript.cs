@@ -109,6 +109,7 @@ public class CharacterScript : MonoBehaviour
     public void KickAttack()
     {
         anim.Play("Kick");
+        currentState = Megatron2AnimationStates.Kick;
         // The coroutine runs up to its first yield, so starting it first still switches the
         // collider off only after footclip.length seconds.
         StartCoroutine(footcollideroff());
@@ -119,6 +120,7 @@ public class CharacterScript : MonoBehaviour
     {
         yield return new WaitForSeconds(footclip.length);
         footcollider.SetActive(false);
+        currentState = Megatron2AnimationStates.Idle;
     }
     public void PunchAttack()
     {
