@@ -23,7 +23,7 @@ public class CharacterScript : MonoBehaviour
     public Animator anim;
     public Megatron2AnimationStates currentState;
     public float speed = 3.0f;
-    public float startingHealth = 100f;
+    public float startingHealth = 1f;
     public float jumpForce = 1500f;
     Vector3 moveDirection = Vector3.zero;
     Vector3 forward = Vector3.zero;
@@ -73,6 +73,12 @@ public class CharacterScript : MonoBehaviour
     void Update()
     {
         har = speed;
+        // A key press lasts one frame, so it is read here and not in FixedUpdate.
+        if (Input.GetKeyDown("space"))
+        {
+            anim.SetBool("Jump", true);
+            rigi.AddForce(transform.up * jumpForce);
+        }
     }
     void LateUpdate()
     {
@@ -94,12 +100,6 @@ public class CharacterScript : MonoBehaviour
         {
             Debug.Log("Jumping");
             JumpForce();
-        }
-
-        if (Input.GetKeyDown("space"))
-        {
-            anim.SetBool("Jump", true);
-            rigi.AddForce(transform.up * jumpForce);
         }
     }
     public void JumpForce()
@@ -140,7 +140,7 @@ public class CharacterScript : MonoBehaviour
     {
         Movement.Set(h, 0, v);
         Movement = Movement * Time.deltaTime * speed;
-        rigi.AddForce(transform.position + Movement);
+        rigi.AddForce(Movement);
     }
     void Animating(float h, float v)
     {
@@ -149,8 +149,7 @@ public class CharacterScript : MonoBehaviour
     public void TakeDamage(float amount, Vector3 hitpoint)
     {
         damaged = true;
-        // With the defaults, each hit removes 0.1. The 0..1 bar empties after 10 hits, while a
-        // currentHealth of 100 needs 1000.
+        // Health runs from 1 to 0 like the bar, so both empty after 10 hits of 0.1.
         currentHealth -= amount;
        // currentHealth is shared by both forms. The active form only decides which bar shrinks.
        if(Robot.activeInHierarchy)

@@ -20,7 +20,7 @@ public class CharacterScript1 : MonoBehaviour
     public Animator anim;
     public Megatron2AnimationStates currentState;
     public float speed = 3.0f;
-    public float startingHealth = 100f;
+    public float startingHealth = 1f;
     public float jumpForce = 1500f;
     Vector3 moveDirection = Vector3.zero;
     Vector3 forward = Vector3.zero;
@@ -65,6 +65,12 @@ public class CharacterScript1 : MonoBehaviour
     void Update()
     {
         har = speed;
+        // A key press lasts one frame, so it is read here and not in FixedUpdate.
+        if (Input.GetKeyDown("space"))
+        {
+            anim.SetBool("Jump", true);
+            rigi.AddForce(transform.up * jumpForce);
+        }
     }
     void LateUpdate()
     {
@@ -87,12 +93,6 @@ public class CharacterScript1 : MonoBehaviour
             Debug.Log("Jumping");
             JumpForce();
         }
-
-        if (Input.GetKeyDown("space"))
-        {
-            anim.SetBool("Jump", true);
-            rigi.AddForce(transform.up * jumpForce);
-        }
     }
     public void JumpForce()
     {
@@ -112,7 +112,7 @@ public class CharacterScript1 : MonoBehaviour
     {
         Movement.Set(h, 0, v);
         Movement = Movement * Time.deltaTime * speed;
-        rigi.AddForce(transform.position + Movement);
+        rigi.AddForce(Movement);
     }
     void Animating(float h, float v)
     {
@@ -122,8 +122,7 @@ public class CharacterScript1 : MonoBehaviour
     {
         damaged = true;
         currentHealth -= amount;
-        // With the defaults, each hit removes 0.1. The 0..1 bar empties after 10 hits, while a
-        // currentHealth of 100 needs 1000.
+        // Health runs from 1 to 0 like the bar, so both empty after 10 hits of 0.1.
         HealthBar.fillAmount -= amount;
         if (currentHealth <= 0)
         {

@@ -120,13 +120,15 @@ public class JobTests
     {
         var output = new StringWriter();
         System.Console.SetOut(output);
+        scene.Player.transform.position = new Vector3(50, 0, 50);
         ETCInput.SetAxis("Horizontal", 1);
         ETCInput.SetAxis("Vertical", 0.5f);
         Engine.Frame();
         var anim = scene.Player.anim;
         Assert.Equal(0.5f, anim.GetFloat("Speed"));
         Assert.Equal(0.5f, anim.GetFloat("SpeedN"));
-        Assert.True(Velocity(scene.Player).x > 0 && Velocity(scene.Player).z > 0);
+        Assert.Equal(3f * Engine.Step * Engine.Step, Velocity(scene.Player).x, 5);
+        Assert.Equal(1.5f * Engine.Step * Engine.Step, Velocity(scene.Player).z, 5);
         scene.Key("x");
         Assert.Equal("Transform", anim.state);
         scene.Key("c");
@@ -166,13 +168,16 @@ public class JobTests
         scene.Collide(scene.Player.gameObject, "Bullet");
         Assert.Equal(0.9f, scene.Player.HealthBar.fillAmount, 4);
         Assert.Equal(0.9f, scene.Player.HealthBar1.fillAmount, 4);
-        Assert.Equal(99.8f, scene.Player.currentHealth, 3);
+        Assert.Equal(0.8f, scene.Player.currentHealth, 3);
     }
 
     [Fact]
     public void PlayerDiesAndLosesThreeSecondsLater()
     {
-        scene.Player.TakeDamage(100, Vector3.zero);
+        for (int hit = 0; hit < 10; hit++)
+        {
+            scene.Trigger(scene.Player.gameObject, "EPunch");
+        }
         Assert.Equal("Death", scene.Player.anim.state);
         Assert.False(scene.Player.Controls.activeSelf);
         Engine.Run(2.9f);
@@ -208,15 +213,20 @@ public class JobTests
     [Fact]
     public void HeroMovesAttacksWithoutCollidersAndDiesWithOneBar()
     {
+        scene.Hero.transform.position = new Vector3(50, 0, 50);
         ETCInput.SetAxis("Vertical", 1);
         scene.Key("space");
+        Assert.Equal(0f, Velocity(scene.Hero).x);
         Assert.Equal(1f, scene.Hero.anim.GetFloat("Speed"));
         Assert.True(scene.Hero.anim.GetBool("Jump"));
         scene.Hero.KickAttack();
         Assert.Equal("Kick", scene.Hero.anim.state);
         scene.Trigger(scene.Hero.gameObject, "EPunch");
         Assert.Equal(0.9f, scene.Hero.HealthBar.fillAmount, 4);
-        scene.Hero.TakeDamage(100, Vector3.zero);
+        for (int hit = 1; hit < 10; hit++)
+        {
+            scene.Trigger(scene.Hero.gameObject, "EPunch");
+        }
         Assert.Equal("Death", scene.Hero.anim.state);
         Engine.Run(3.1f);
         Assert.True(scene.Hero.YouLose.activeSelf);
