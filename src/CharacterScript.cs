@@ -127,11 +127,11 @@ public class CharacterScript : MonoBehaviour
         // Overlapping punches start separate coroutines, so an earlier one can switch the collider
         // off while a later punch plays.
         punchcollider.SetActive(true);
-        StartCoroutine(punccollider0ff());
+        StartCoroutine(punchcollideroff());
         anim.Play("Punch");
 
     }
-    IEnumerator punccollider0ff()
+    IEnumerator punchcollideroff()
     {
         yield return new WaitForSeconds(punchclip.length);
         punchcollider.SetActive(false);
